@@ -3,8 +3,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Serialization;
 using Microsoft.SharePoint;
-using Microsoft.SharePoint.Security;
-using Microsoft.SharePoint.Utilities;
 using Microsoft.SharePoint.WebPartPages;
 namespace RSSFeeds.RSS_Feeds
 {

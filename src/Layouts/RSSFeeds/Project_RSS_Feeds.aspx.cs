@@ -1,8 +1,5 @@
 using Microsoft.SharePoint;
 using Microsoft.SharePoint.WebControls;
-using Microsoft.SharePoint.Security;
-using Microsoft.SharePoint.Administration;
-using Microsoft.SharePoint.Utilities;
 using Microsoft.SharePoint.WebPartPages;
 using System;
 using System.Web;
