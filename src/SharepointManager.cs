@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.SharePoint;
-using Microsoft.SharePoint.Administration;
-using Microsoft.SharePoint.Workflow;
 using System.Security.Permissions;
 
 namespace RSSFeeds
@@ -124,7 +122,7 @@ namespace RSSFeeds
         public static void UpdateItem(SPListItem listItem, string listName)
         {
             SPList sList = GetList(listName);
-
+            listItem.Update();
         }
         #endregion
 
