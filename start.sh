@@ -34,6 +34,7 @@ http {
 }
 CONF
 fastcgi-mono-server4 /applications=/:"$site"/ /socket=tcp:127.0.0.1:$FCGI_PORT &
-trap 'kill $!' EXIT
+trap 'kill $! 2>/dev/null; rm -rf "$site"' EXIT
+trap exit INT TERM
 echo "Serving http://127.0.0.1:$PORT/"
 nginx -c "$site/nginx.conf"
