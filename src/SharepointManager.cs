@@ -44,9 +44,8 @@ namespace RSSFeeds
             Guid result = Guid.Empty;
             try
             {
-                SPWeb oWeb = GetCurrentWeb();
-                result = oWeb.Lists.Add(listName, listDescription, type);
-                oWeb.Close();
+                using (SPWeb oWeb = GetCurrentWeb())
+                    result = oWeb.Lists.Add(listName, listDescription, type);
             }
             catch
             { 
@@ -66,9 +65,8 @@ namespace RSSFeeds
 
             try
             {
-                SPWeb web = GetCurrentWeb();
-                list = web.Lists[listName];
-                web.Close();
+                using (SPWeb web = GetCurrentWeb())
+                    list = web.Lists[listName];
             }
             catch
             { 
@@ -89,8 +87,11 @@ namespace RSSFeeds
             bool result = false;                       
 
             SPList list = GetList(listName);
-          if (list.Fields.GetField(field.InternalName) == null)
+          if (list != null && list.Fields.GetField(field.InternalName) == null)
+                {
                     list.Fields.Add(field);
+                    result = true;
+                }
 
 
             return result;
@@ -191,7 +192,7 @@ namespace RSSFeeds
         /// <returns>true if object found else false</returns>
         public static bool WebExists(SPSite site, string webName)
         {
-            return site.AllWebs.Cast<SPWeb>().Any(web => string.Equals(web.Name, webName));
+            return site.AllWebs.Cast<SPWeb>().Any(web => { using (web) return string.Equals(web.Name, webName); });
         }
          #endregion
     }

@@ -30,8 +30,9 @@ namespace RSSFeeds.Tests
         {
             SharepointManager.CreateNewList("Projects", "", SPListTemplateType.GenericList);
 
-            SharepointManager.ManageList("Projects", new SPField("Region"));
-            SharepointManager.ManageList("Projects", new SPField("Region"));
+            Assert.True(SharepointManager.ManageList("Projects", new SPField("Region")));
+            Assert.False(SharepointManager.ManageList("Projects", new SPField("Region")));
+            Assert.False(SharepointManager.ManageList("No such list", new SPField("Region")));
 
             Assert.True(SharepointManager.GetList("Projects").Fields.ContainsField("Region"));
         }

@@ -43,6 +43,7 @@ namespace RSSFeeds.Tests
 
                     Assert.Contains(">Newer feed</a>", html);
                     Assert.DoesNotContain("Unreadable feed", html);
+                    Assert.DoesNotContain("var story", html);
                     string[] links = Regex.Matches(html, @"href=""([^""]*)"" target=""_blank""|<img src=""([^""]*)""").Cast<Match>()
                         .Select(m => m.Groups[1].Value + m.Groups[2].Value).ToArray();
                     Assert.Equal(new[] {
@@ -67,7 +68,7 @@ namespace RSSFeeds.Tests
             return Process.Start(start);
         }
 
-        // Two items a feed, the newer one last, each description with an image on the feed's own host.
+        // Two items a feed, the newer one last, each description with an image on the feed's own host and a script.
         static HttpListener ServeFeeds()
         {
             HttpListener listener = new HttpListener();
@@ -98,7 +99,7 @@ namespace RSSFeeds.Tests
         static string Item(string feed, int number, string pubDate)
         {
             return "<item><title>" + feed + " story " + number + "</title><link>" + Feeds + feed + "/" + number + "</link>"
-                + "<description>Story &lt;img src=\"/" + number + ".png\"&gt;</description><pubDate>" + pubDate + "</pubDate></item>";
+                + "<description>Story &lt;img src=\"/" + number + ".png\"&gt;&lt;script&gt;var story = " + number + ";&lt;/script&gt;</description><pubDate>" + pubDate + "</pubDate></item>";
         }
 
         static string WaitFor(string url)

@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Xml; 
 using System.Data;
 using RssFeeds;
+using Ganss.Xss;
 
 
 namespace RSSFeeds.RSS_Feeds
@@ -153,8 +154,9 @@ namespace RSSFeeds.RSS_Feeds
                             
 
                             siteUrl = item["RssFeedUrl"].ToString();
-                            siteUrl = siteUrl.Replace("http://","");
-                            siteUrl = "http://" +  siteUrl.Substring(0, siteUrl.IndexOf("/") + 1);
+                            string scheme = siteUrl.StartsWith("https://") ? "https://" : "http://";
+                            siteUrl = siteUrl.Replace(scheme,"");
+                            siteUrl = scheme +  siteUrl.Substring(0, siteUrl.IndexOf("/") + 1);
 
 
                             #region MyRegion
@@ -209,7 +211,7 @@ namespace RSSFeeds.RSS_Feeds
 
 
                                     string rssTitle = HttpUtility.HtmlEncode(it.title.ToString());
-                                    string rssDescription = UpdateDescription(siteUrl, it.description.ToString().Trim());
+                                    string rssDescription = new HtmlSanitizer().Sanitize(UpdateDescription(siteUrl, it.description.ToString().Trim()));
                                     string rssLink = GetNavigableUrl(it.link.ToString());
 
                                         
