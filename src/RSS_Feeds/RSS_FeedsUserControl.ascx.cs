@@ -210,9 +210,9 @@ namespace RSSFeeds.RSS_Feeds
                                    
 
 
-                                    string rssTitle = HttpUtility.HtmlEncode(it.title.ToString());
-                                    string rssDescription = new HtmlSanitizer().Sanitize(UpdateDescription(siteUrl, it.description.ToString().Trim()));
-                                    string rssLink = GetNavigableUrl(it.link.ToString());
+                                    string rssTitle = HttpUtility.HtmlEncode(it.title);
+                                    string rssDescription = new HtmlSanitizer().Sanitize(UpdateDescription(siteUrl, it.description.Trim()));
+                                    string rssLink = GetNavigableUrl(it.link);
 
                                         
                                         // populating the Rss Feed Title as Root Node
@@ -322,13 +322,13 @@ namespace RSSFeeds.RSS_Feeds
 
             for (int i = 0; i < tvRssFeeds.Nodes.Count; i++)
             {
-                child = (TreeNode)tvRssFeeds.Nodes[i];
+                child = tvRssFeeds.Nodes[i];
 
                 for (int j = 0; j < child.ChildNodes.Count; j++)
                 {
-                    child1 = (TreeNode)child.ChildNodes[j];
+                    child1 = child.ChildNodes[j];
 
-                    if (child1.Value.ToString() == ViewState["SelNode"].ToString()) 
+                    if (child1.Value == ViewState["SelNode"].ToString()) 
                         child1.Selected = true;
                 }
             }}
