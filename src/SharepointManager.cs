@@ -149,10 +149,8 @@ namespace RSSFeeds
             //Specify calendar name
             SPList calendarList = oWeb.Lists["Calendar"];
 
-            SPListItem newEvent = null;
-
             //Add new event
-            newEvent = calendarList.Items.Add();
+            SPListItem newEvent = calendarList.Items.Add();
             newEvent["Location"] = location;
             newEvent["Start Time"] = start;
             newEvent["End Time"] = end;

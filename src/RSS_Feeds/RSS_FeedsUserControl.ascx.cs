@@ -129,9 +129,7 @@ namespace RSSFeeds.RSS_Feeds
                 string title = string.Empty;
                 TreeNode root = null;
                 TreeNode child = null;
-                DataTable rssFeedsDatatable = new DataTable();
-
-                rssFeedsDatatable = GetRssFeeds();
+                DataTable rssFeedsDatatable = GetRssFeeds();
 
                 if (rssFeedsDatatable.Rows.Count > 0)
                 {
@@ -194,9 +192,7 @@ namespace RSSFeeds.RSS_Feeds
 
 
                             // Converting to List
-                            List<Feeds> myMashup = new List<Feeds>(); 
-
-                            myMashup = rssFeedsDomainObject.ToList(); 
+                            List<Feeds> myMashup = rssFeedsDomainObject.ToList(); 
 
 
                             #endregion
@@ -261,18 +257,14 @@ namespace RSSFeeds.RSS_Feeds
 
                                     count++; // Increasing the  count in the tree view hirarchy
                                 }
-                                catch(Exception Ex2)
+                                catch
                                 {
-
-                                    var x = Ex2;
 
                                 }
                             }
                         }
-                        catch(Exception Ex1)
+                        catch
                         {
-                             
-                            var y = Ex1;
 
                         }
                     }
@@ -317,8 +309,8 @@ namespace RSSFeeds.RSS_Feeds
         // This method will help to get the node info and set to its selected state by TreeView     
         private void TraverseTreeView()
         { 
-            TreeNode child = new TreeNode();
-            TreeNode child1 = new TreeNode();
+            TreeNode child;
+            TreeNode child1;
 
             for (int i = 0; i < tvRssFeeds.Nodes.Count; i++)
             {
@@ -342,9 +334,7 @@ namespace RSSFeeds.RSS_Feeds
         public string UpdateDescription(string siteUrl, string description)
         {
             // will only replace src="/ with "siteUrl + "/"
-            string str = description.Replace("src=\"/", "src=\"" + siteUrl);
-
-            return str;
+            return description.Replace("src=\"/", "src=\"" + siteUrl);
         }
 
         private static string GetNavigableUrl(string url)
