@@ -416,7 +416,7 @@ namespace RSSFeeds.RSS_Feeds
 
                             
 
-                           // Step 3: Add URL field to RSS Feeds List
+                           // Add URL field to RSS Feeds List
                             list.Fields.Add("URL", SPFieldType.URL, true);
                             list.Update();
 
