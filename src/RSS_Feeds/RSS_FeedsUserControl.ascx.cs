@@ -129,6 +129,7 @@ namespace RSSFeeds.RSS_Feeds
                 string title = string.Empty;
                 TreeNode root = null;
                 TreeNode child = null;
+                HtmlSanitizer sanitizer = new HtmlSanitizer();
                 DataTable rssFeedsDatatable = GetRssFeeds();
 
                 if (rssFeedsDatatable.Rows.Count > 0)
@@ -207,7 +208,7 @@ namespace RSSFeeds.RSS_Feeds
 
 
                                     string rssTitle = HttpUtility.HtmlEncode(it.title);
-                                    string rssDescription = new HtmlSanitizer().Sanitize(UpdateDescription(siteUrl, it.description.Trim()));
+                                    string rssDescription = sanitizer.Sanitize(UpdateDescription(siteUrl, it.description.Trim()));
                                     string rssLink = GetNavigableUrl(it.link);
 
                                         
